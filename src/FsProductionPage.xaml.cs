@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+using Ralrotix.Desktop.ViewModels;
+
+namespace Ralrotix.Desktop.Pages;
+
+public partial class FsProductionPage : UserControl
+{
+    /// <summary>
+    /// Logic sits in the view model bound as DataContext.
+    /// </summary>
+    public FsProductionPage()
+    {
+        InitializeComponent();
+    }
+}

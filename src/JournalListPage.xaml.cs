@@ -1,0 +1,23 @@
+using System.Windows.Controls;
+using System.Windows.Input;
+using Ralrotix.Desktop.ViewModels;
+
+namespace Ralrotix.Desktop.Pages;
+
+public partial class JournalListPage : UserControl
+{
+    public JournalListPage()
+    {
+        InitializeComponent();
+    }
+
+    // Double-click in the grid runs Open.
+    private void Grid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+    {
+        if (DataContext is not JournalListViewModel vm) return;
+        if (vm.OpenCommand.CanExecute(null))
+        {
+            vm.OpenCommand.Execute(null);
+        }
+    }
+}

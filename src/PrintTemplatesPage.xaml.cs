@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace Ralrotix.Desktop.Pages;
+
+public partial class PrintTemplatesPage : UserControl
+{
+    /// <summary>
+    /// Code-behind only loads the XAML; the screen's behaviour sits in its bindings.
+    /// </summary>
+    public PrintTemplatesPage() => InitializeComponent();
+}
