@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace Ralrotix.Desktop;
+
+public partial class App : Application
+{
+}
