@@ -76,8 +76,8 @@ public abstract partial class ScanEditorViewModel(Store store) : ObservableObjec
     private void Add(Product product)
     {
         SelectedLine = Line.Add(Lines, product);
+        // Clearing the text also closes the suggestions.
         ScanText = "";
-        CloseSuggestions();
         Status = "";
         LinesChanged();
     }
