@@ -46,7 +46,7 @@ public abstract partial class ScanEditorViewModel(Store store) : ObservableObjec
     {
         Suggestions = value.Trim().Length == 0
             ? []
-            : Store.Search(value.Trim()).Select(p => new ProductSuggestion(p)).ToList();
+            : Store.Search(value).Select(p => new ProductSuggestion(p)).ToList();
         IsSuggestionsOpen = Suggestions.Count > 0;
         SelectedSuggestion = Suggestions.FirstOrDefault();
     }

@@ -43,9 +43,12 @@ public class Store
     public Product? Find(string code) => Products.FirstOrDefault(p => p.Code == code.Trim());
 
     // Blank text matches every product.
-    public List<Product> Search(string text) => Products
-        .Where(p => p.Code.Contains(text, StringComparison.OrdinalIgnoreCase) || p.Name.Contains(text, StringComparison.OrdinalIgnoreCase))
-        .ToList();
+    public List<Product> Search(string text)
+    {
+        text = text.Trim();
+        return Products.Where(p => p.Code.Contains(text, StringComparison.OrdinalIgnoreCase)
+            || p.Name.Contains(text, StringComparison.OrdinalIgnoreCase)).ToList();
+    }
 }
 
 public record Product(string Code, string Name, decimal Price)
